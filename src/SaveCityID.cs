@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SaveCityID : MonoBehaviour {
+
+    public void CityID(int ID)
+    {
+        PlayerPrefs.SetInt("CITY", ID);
+    }
+}
