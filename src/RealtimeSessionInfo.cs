@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 
 public class RealtimeSessionInfo {
 
@@ -46,4 +47,6 @@ public class PlayerInfo {
     public string MouthCode = "2000";
     public string HandCode = "3000";
     public string ShoesCode = "4000";
+    public bool died;
+    public Text ScoreText;
 }

@@ -109,7 +109,7 @@ public class Revive : MonoBehaviour
         {
             AdContainer.SetActive(false);
         }
-        SceneAnalytics.Replay(Cost);
+        SceneAnalytics.Revive(Cost);
     }
     /// <summary>
     /// Same as a paid revive but costs nothing and leaves the price alone.

@@ -87,6 +87,24 @@ public class RunManager : MonoBehaviour {
             instance = this;
         }
     }
+    void OnEnable()
+    {
+        Revive.DestroyOnRevive += DestroyBlocks;
+    }
+
+    void OnDisable()
+    {
+        Revive.DestroyOnRevive -= DestroyBlocks;
+    }
+
+    void DestroyBlocks()
+    {
+        foreach (Transform block in Parent.transform)
+        {
+            Destroy(block.gameObject);
+        }
+    }
+
     IEnumerator requestAfterDelay(float delay)
     {
         yield return new WaitForSeconds(delay);
@@ -168,7 +186,7 @@ public class RunManager : MonoBehaviour {
                 CameraFollow.target = controller2.gameObject;
                 CameraFollow.NewTarget = controller.gameObject;
             }
-            CamAspect.MainCam.GetComponent<CameraFollow>().OneFrame();
+            CamAspect.MainCam.GetComponent<CameraFollow>().FollowOneFrame();
         }
 
         if (BaseSceneManager.instance != null)

@@ -18,15 +18,13 @@ public class StkcmanSpriteOutfit : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		ApplyOutfit ();
+		ApplyOutfit (BaseSceneManager.instance.GetComponent<StickOutfit> ().GetOutfit ());
 	}
 
-	void ApplyOutfit ()
+	public void ApplyOutfit (GameObject[] OutFit)
 	{
 		// The indices run head, eye, mouth, hands, shoes. A null slot means nothing is worn there
 		// and is skipped.
-		GameObject[] OutFit = BaseSceneManager.instance.GetComponent<StickOutfit> ().GetOutfit ();
-
 		if (OutFit [0] != null) {
 			GameObject goHead = Instantiate (OutFit [0], OutFit [0].transform.position, OutFit [0].transform.rotation) as GameObject;
 			// worldPositionStays is false, so the prefab's position and rotation become a local
