@@ -63,6 +63,8 @@ public static class Scenes
         manager.OfferGift = Obj("OfferGift", root);
         Outfit(root);
         Achievements(root);
+        // The in-process backend stands for GameSparks' preview stage, whose label the game draws.
+        GameSparksSettings.PreviewBuild = true;
         root.AddComponent<GameSparksUnity>();
         root.AddComponent<GameSparksLogic>();
         root.AddComponent<FyberUnity>().settings = SoundSettings(root);
