@@ -91,7 +91,10 @@ public static class Scenes
 
     static GameObject Message(string name, GameObject parent)
     {
-        GameMessage message = Obj(name, parent, false).AddComponent<GameMessage>();
+        GameObject popup = Obj(name, parent, false);
+        popup.AddComponent<Animator>();
+        popup.AddComponent<Panel>();
+        GameMessage message = popup.AddComponent<GameMessage>();
         message.Field1 = Obj("Field1", message.gameObject, false);
         message.Field2 = Obj("Field2", message.gameObject, false);
         return message.gameObject;

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): the built-in components the game uses. Each keeps
 // its state plainly: no animation, no physics solving, no sound, no drawing.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -74,6 +75,7 @@ namespace UnityEngine
         public void SetColor(string name, Color value) { values[name] = value; }
         public float GetFloat(string name) { return values.TryGetValue(name, out object v) ? (float)v : 0; }
         public Color GetColor(string name) { return values.TryGetValue(name, out object v) ? (Color)v : default(Color); }
+        public override string ToString() { return string.Join(", ", values.Select(p => p.Key + " " + p.Value)); }
     }
 
     public class SpriteRenderer : Component
