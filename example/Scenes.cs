@@ -115,12 +115,12 @@ public static class Scenes
         outfit.Head_Prefabs = new[] { Item("Cap", "0001"), Item("Mask", "0002", mask: true) };
         outfit.Eye_Prefabs = new[] { Item("Glasses", "1001") };
         outfit.Mouth_Prefabs = new[] { Item("Smile", "2001") };
-        outfit.Hand_Prefabs = new[] { Item("Gloves", "3001", pair: true) };
+        outfit.Hand_Prefabs = new[] { Item("Rose", "3003", pair: true) };
         outfit.Shoes_Prefabs = new[] { Item("Boots", "4001", pair: true) };
         outfit.Head_PrefabsSprite = new[] { Item("CapSprite", "0001"), Item("MaskSprite", "0002", mask: true) };
         outfit.Eye_PrefabsSprite = new[] { Item("GlassesSprite", "1001") };
         outfit.Mouth_PrefabsSprite = new[] { Item("SmileSprite", "2001") };
-        outfit.Hand_PrefabsSprite = new[] { Item("GlovesSprite", "3001", pair: true) };
+        outfit.Hand_PrefabsSprite = new[] { Item("RoseSprite", "3003", pair: true) };
         outfit.Shoes_PrefabsSprite = new[] { Item("BootsSprite", "4001", pair: true) };
     }
 
