@@ -341,6 +341,7 @@ public static class Scenes
         man.AddComponent<AudioSource>();
         StickManController controller = man.AddComponent<StickManController>();
         controller.MainPlayer = main;
+        controller.JumpForce = 60;
         controller.BodySounds = new[] { new AudioClip(), new AudioClip(), new AudioClip(), new AudioClip() };
         GameObject blood = Prefab("Blood");
         StickPart head = Part("Head", man, controller, blood);
