@@ -99,10 +99,10 @@ public static class Host
         return go.GetComponent<Collider2D>() ?? go.AddComponent<BoxCollider2D>();
     }
 
-    /// <summary>What a button, an animation event or SendMessage does: calls the method on the first component that has it.</summary>
+    /// <summary>What a button, an animation event or SendMessage does: calls the method on the first component that has it, else on the object (SetActive).</summary>
     static void Send(GameObject go, string name, string arg)
     {
-        foreach (Component c in go.components.ToArray())
+        foreach (object c in go.components.Append<object>(go).ToArray())
             for (Type t = c.GetType(); t != null; t = t.BaseType)
             {
                 MethodInfo method = t.GetMethods(Members).FirstOrDefault(m => m.Name == name && m.GetParameters().Length <= 1);
