@@ -26,7 +26,7 @@ public static class Host
         string rest = line.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries).ElementAtOrDefault(2);
         try
         {
-            if (!"tick show prefs answer scene".Contains(words[0])) Engine.StartPending();
+            if (words[0] != "show" && words[0] != "prefs") Engine.StartPending();
             switch (words[0])
             {
                 case "tick": Engine.Tick(words.Length > 1 ? int.Parse(words[1]) : 1); break;
@@ -138,7 +138,8 @@ public static class Host
     {
         Console.WriteLine(go.name + (go.activeInHierarchy ? " (active)" : go.activeSelf ? " (active, in an inactive parent)" : " (inactive)"));
         Console.WriteLine("  children: " + string.Join(", ", go.transform.children.Select(c => c.gameObject.name + (c.gameObject.activeSelf ? "" : " (inactive)"))));
-        foreach (Component c in go.components)
+        Console.WriteLine("  Transform at " + go.transform.position);
+        foreach (Component c in go.components.Skip(1))
         {
             Console.WriteLine("  " + c.GetType().Name + (c is Behaviour b && !b.enabled ? " (disabled)" : ""));
             for (Type t = c.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
