@@ -59,15 +59,9 @@ public static class Host
         string[] parts = path.Split('/', 2);
         foreach (GameObject root in Engine.roots.ToArray())
         {
-            if (parts.Length == 2)
-            {
-                if (root.name == parts[0] && root.transform.Find(parts[1]) != null) return root.transform.Find(parts[1]).gameObject;
-            }
-            else
-            {
-                GameObject found = Search(root, go => go.name == path);
-                if (found != null) return found;
-            }
+            GameObject found = parts.Length == 1 ? Search(root, go => go.name == path)
+                : root.name == parts[0] && root.transform.Find(parts[1]) is Transform t ? t.gameObject : null;
+            if (found != null) return found;
         }
         throw new ArgumentException("no object " + path);
     }
