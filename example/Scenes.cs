@@ -251,7 +251,7 @@ public static class Scenes
         Revive revive = managerObject.AddComponent<Revive>();
         run.Multiplayer = multiplayer;
 
-        GameObject camera = Obj("Main Camera");
+        GameObject camera = Obj("MainCamera");
         camera.AddComponent<Camera>();
         camera.AddComponent<CamAspect>();
         camera.AddComponent<CameraFollow>().enabled = false;
