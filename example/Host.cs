@@ -102,7 +102,7 @@ public static class Host
                 MethodInfo method = t.GetMethods(Members).FirstOrDefault(m => m.Name == name && m.GetParameters().Length <= 1);
                 if (method == null) continue;
                 ParameterInfo[] parameters = method.GetParameters();
-                object[] args = parameters.Length == 0 ? null : new[] { Convert.ChangeType(arg, parameters[0].ParameterType, CultureInfo.InvariantCulture) };
+                object[] args = parameters.Length == 0 ? null : new[] { Convert.ChangeType(arg ?? (parameters[0].ParameterType == typeof(string) ? "" : null), parameters[0].ParameterType, CultureInfo.InvariantCulture) };
                 try { method.Invoke(method.IsStatic ? null : c, args); }
                 catch (Exception e) { Engine.LogException(e); }
                 return;
