@@ -266,8 +266,7 @@ public class FyberUnity : MonoBehaviour {
 				bannerAd.Hide ();
 			}
 			// Set before Start so OnAdFinished routes the reward to the revive instead of the
-			// backend event. It is reset only after a view that ran to the end, so an unfinished
-			// view leaves it set for the next completed one.
+			// backend event. It is reset when the view ends, so an unfinished view pays neither.
 			RewardedForRevive = true;
 			RewardedAd.Start ();
 		}
@@ -380,12 +379,12 @@ public class FyberUnity : MonoBehaviour {
 		if (result.AdFormat == AdFormat.REWARDED_VIDEO) {
 			BaseSceneManager.instance.RewardedButton.SetActive (false);
 
-			// Only a view watched to the end pays out and requests the next video.
+			//Запрос повторный нового ролика
+			RequestRewardedVideo();
+
+			// Only a view watched to the end pays out.
 			if (result.Status == AdStatus.OK && result.Message == "CLOSE_FINISHED") 
 				{
-				//Запрос повторный нового ролика
-				RequestRewardedVideo();
-
 				if (RewardedForRevive == false) {
 					LogEventRequest thisLog = new LogEventRequest ();
 					// Durable, so GameSparks queues the event and sends it once a connection is
@@ -416,6 +415,7 @@ public class FyberUnity : MonoBehaviour {
 						}
 				}
 				} 
+			else RewardedForRevive = false;
 			// Unmuted for every rewarded result, including skipped or failed ones.
 			Settings.Instance.UnMuteAll();
 			}

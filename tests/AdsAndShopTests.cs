@@ -36,9 +36,14 @@ public class AdsAndShopTests : GameTest
         PlayerPrefs.SetInt("Played", 1);
         Run("scene Main", "tick 400", "send Stages Run", "tick 182", "hit StickMan spike");
         StickManController dead = RunManager.instance.controller;
+        Ad.CloseNextEarlyForTest();
+        Run("send RunManager ReviveForAd", "send BaseSceneManager ShowRewardid");
+        Assert.Same(dead, RunManager.instance.controller);
+        Assert.Equal(1, Count("GameSparks LogEventRequest rvideo {}"));
+
         Run("send RunManager ReviveForAd");
         Assert.True(dead == null && RunManager.instance.controller != null);
-        Assert.False(Wrote("rvideo"));
+        Assert.Equal(1, Count("GameSparks LogEventRequest rvideo {}"));
         Assert.False(Find("AdContainer").activeSelf);
     }
 

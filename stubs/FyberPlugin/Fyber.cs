@@ -1,5 +1,5 @@
 // Stand-in for the Fyber ads SDK (FyberPlugin): every request is filled at once with an ad of its
-// format, and a started ad runs to its end. Each call writes one line.
+// format, and a started ad runs to its end unless a test closes it early. Each call writes one line.
 using System;
 using UnityEngine;
 
@@ -50,12 +50,18 @@ namespace FyberPlugin
     {
         internal Ad(AdFormat format) { AdFormat = format; }
         public AdFormat AdFormat { get; }
+        static bool closeNext;
+
+        /// <summary>The next ad started is closed by the user before its end.</summary>
+        public static void CloseNextEarlyForTest() { closeNext = true; }
 
         public virtual void Start()
         {
             Debug.Log("Fyber start " + AdFormat);
             FyberCallback.Started(this);
-            FyberCallback.Finished(new AdResult { AdFormat = AdFormat, Status = AdStatus.OK, Message = "CLOSE_FINISHED" });
+            string message = closeNext ? "CLOSE_ABORTED" : "CLOSE_FINISHED";
+            closeNext = false;
+            FyberCallback.Finished(new AdResult { AdFormat = AdFormat, Status = AdStatus.OK, Message = message });
         }
     }
 
