@@ -38,8 +38,8 @@ public class StickManUI : MonoBehaviour
 	{
 		set
 		{
-			// Setting the same item ID that is already worn removes it, so the setter acts as a
-			// toggle. A different ID replaces the current item.
+			// Setting the same item ID that is already worn removes it and resets its outfit code,
+			// so the setter acts as a toggle. A different ID replaces the current item.
 			if (head != null)
 			{
 				if (head.GetComponent<ItemInfo>().ID != value.GetComponent<ItemInfo>().ID)
@@ -57,8 +57,7 @@ public class StickManUI : MonoBehaviour
 				}
 				else
 				{
-					UnityEngine.Object.Destroy(head);
-					head = null;
+					FreeHead();
 				}
 			}
 			else
@@ -100,8 +99,7 @@ public class StickManUI : MonoBehaviour
 				}
 				else
 				{
-					UnityEngine.Object.Destroy(eye);
-					eye = null;
+					FreeEye();
 				}
 			}
 			else
@@ -131,8 +129,7 @@ public class StickManUI : MonoBehaviour
 				}
 				else
 				{
-					UnityEngine.Object.Destroy(mouth);
-					mouth = null;
+					FreeMouth();
 				}
 			}
 			else

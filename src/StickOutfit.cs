@@ -85,15 +85,13 @@ public class StickOutfit : MonoBehaviour
 		switch (Code.Substring (0, 1)) {
 
 		case "0":
+			Head = Code;
 			if (!Code.EndsWith ("000")) {
 				_StickManUI.GetComponent<StickManUI> ().Head = OutFit [Code];
 
 				SceneAnalytics.SelectContent (Code);
 			} else
 				_StickManUI.GetComponent<StickManUI> ().FreeHead ();
-			// Head is assigned only after the UI update. If the lookup throws, the old head code
-			// is kept.
-			Head = Code;
 			break;
 
 

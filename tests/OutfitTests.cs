@@ -19,6 +19,8 @@ public class OutfitTests : GameTest
         Assert.Equal(new[] { "Cap" }, Worn("HeadPos"));
         Run("send BaseSceneManager UpdateOutfit 0001");
         Assert.Empty(Worn("HeadPos"));
+        Run("send BaseSceneManager UpdateOutfit 1001", "send BaseSceneManager UpdateOutfit 1001", "send BaseSceneManager UpdateOutfit 2001", "send BaseSceneManager UpdateOutfit 2001");
+        Assert.Equal(new[] { "0000", "1000", "2000" }, new[] { "h", "e", "m" }.Select(PlayerPrefs.GetString));
 
         Run("send BaseSceneManager UpdateOutfit 0001", "send BaseSceneManager UpdateOutfit 1001", "send BaseSceneManager UpdateOutfit 2001", "send BaseSceneManager UpdateOutfit 0002");
         Assert.Equal(new[] { "Mask" }, Worn("HeadPos"));
