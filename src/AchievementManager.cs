@@ -26,6 +26,10 @@ public class AchievementManager : MonoBehaviour
         Instance = this;
         AchievementEarnedMessage.Listener += AchievementMessageHandler;
     }
+    void OnDestroy()
+    {
+        AchievementEarnedMessage.Listener -= AchievementMessageHandler;
+    }
     private void AchievementMessageHandler(AchievementEarnedMessage _message)
     {
         FirebaseAnalytics.LogEvent(FirebaseAnalytics.EventUnlockAchievement, FirebaseAnalytics.ParameterAchievementId, _message.AchievementShortCode);

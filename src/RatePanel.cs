@@ -18,7 +18,7 @@ public class RatePanel : MonoBehaviour {
         AchievementManager.UnlockAchievement("ach_judge");
 
         PlayerPrefs.SetInt("rate", -1);
-        Application.OpenURL("market://details?id=com.prinoro.stickmanrun/");
+        Application.OpenURL("market://details?id=com.prinoro.stickmanrun");
     }
     public void Later()
     {

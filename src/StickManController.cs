@@ -325,6 +325,12 @@ public class StickManController : MonoBehaviour
 		{
 			return;
 		}
+		// The remote opponent's death stops here. The rate counter, score, rewards and camera
+		// changes apply only to the local player.
+		if (!MainPlayer)
+		{
+			return;
+		}
 		// The "rate" counter counts deaths up to 10, and at 10 the prompt is shown on every death
 		// after that. A value of -1 stops both counting and the prompt.
 		if (PlayerPrefs.HasKey("rate"))
@@ -344,12 +350,6 @@ public class StickManController : MonoBehaviour
 		else
 		{
 			PlayerPrefs.SetInt("rate", 1);
-		}
-		// The remote opponent's death stops here, after the rate counter. Score, rewards and
-		// camera changes apply only to the local player.
-		if (!MainPlayer)
-		{
-			return;
 		}
 		RunManager.StartSpeed = RunManager.Speed;
 		Revive.Pos = base.transform.localPosition;

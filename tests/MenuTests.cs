@@ -42,7 +42,7 @@ public class MenuTests : GameTest
         Assert.True(Wrote("OpenURL https://example.com/page"));
         Assert.Equal(0, PlayerPrefs.GetInt("rate"));
         Run("send RatePanel Rate");
-        Assert.True(Wrote("OpenURL market://details?id=com.prinoro.stickmanrun/"));
+        Assert.Contains("OpenURL market://details?id=com.prinoro.stickmanrun", Engine.Output);
         Assert.Equal(-1, PlayerPrefs.GetInt("rate"));
         Run("send RatePanel Later", "send RatePanel NoThanks");
         Assert.Equal(-1, PlayerPrefs.GetInt("rate"));
@@ -87,5 +87,11 @@ public class MenuTests : GameTest
         Vector2 thrown = Get<Rigidbody2D>("Throw").velocity;
         Assert.InRange(thrown.x, 1 * 4, 3 * 14);
         Assert.InRange(thrown.y, 2 * 4, 4 * 14);
+
+        new GameObject { tag = "Ball" }.transform.position = new Vector3(10, 0, 0);
+        Run("stay Arm Ball");
+        Assert.Equal(1, Find("Menu/Arm/target").transform.position.x, 3);
+        Run("tick 60");
+        Assert.Equal(0, Find("Menu/Arm/target").transform.position.x, 1);
     }
 }
