@@ -90,7 +90,7 @@ public class StickManController : MonoBehaviour
 				// velocity to the other peer as event code 1. The send is unreliable, so a lost
 				// packet is simply replaced by the next one.
 				RTData rTData = new RTData();
-				rTData.SetVector3(1u, base.transform.position);
+				rTData.SetVector3(1u, transform.position);
 				rTData.SetVector3(2u, rBody.velocity);
 				RunManager.instance.GetComponent<MatchManager>().gameSparksRTUnity.SendData(1, GameSparksRT.DeliveryIntent.UNRELIABLE, rTData, RunManager.instance.GetComponent<MatchManager>().SecondPlayer.PeerID);
 				Timer = 0.35f;
@@ -108,7 +108,7 @@ public class StickManController : MonoBehaviour
 
 	public void Jump()
 	{
-		rBody.AddForce(Vector2.up * MaxcumulativeForce * 1f);
+		rBody.AddForce(Vector2.up * MaxcumulativeForce);
 		Grounded = false;
 		JumpAnimPlayed = false;
 		anim.Play("Jump");
@@ -119,7 +119,7 @@ public class StickManController : MonoBehaviour
 		Grounded = true;
 		Sliding = true;
 		rBody.velocity = Vector2.zero;
-		base.transform.position = Pos;
+		transform.position = Pos;
 		anim.Play("Slide");
 		Sounds.clip = BodySounds[3];
 		Sounds.Play();
@@ -128,7 +128,7 @@ public class StickManController : MonoBehaviour
 	public void SlideUp(Vector3 Pos)
 	{
 		Sliding = false;
-		base.transform.position = Pos;
+		transform.position = Pos;
 		anim.Play("Run");
 	}
 
@@ -136,7 +136,7 @@ public class StickManController : MonoBehaviour
 	{
 		// Forward motion is 6 units per second times RunManager.Speed, and it is multiplied by
 		// zero once dead. For example, Speed 1.5 at 60 fps moves 0.15 units per frame.
-		base.transform.Translate(6f * Time.deltaTime * RunManager.Speed * (float)((!Dead) ? 1 : 0), 0f, 0f);
+		transform.Translate(6f * Time.deltaTime * RunManager.Speed * (Dead ? 0f : 1f), 0f, 0f);
 		if (MainPlayer)
 		{
 			if (Input.touchCount > 0)
@@ -144,8 +144,8 @@ public class StickManController : MonoBehaviour
 				// Only the most recent touch is read. Its screen half picks the action: the left
 				// half jumps and the right half slides or fast-lands.
 				Touch touch = Input.touches[Input.touchCount - 1];
-				int num = ((!(touch.position.x < (float)(Screen.width / 2))) ? 1 : 0);
-				if (num == 0)
+				int side = touch.position.x < Screen.width / 2 ? 0 : 1;
+				if (side == 0)
 				{
 					if (touch.phase == TouchPhase.Began)
 					{
@@ -200,7 +200,7 @@ public class StickManController : MonoBehaviour
 						rBody.AddForce(Vector2.up * JumpForce);
 					}
 				}
-				else if (num == 1)
+				else if (side == 1)
 				{
 					if (touch.phase == TouchPhase.Began)
 					{
@@ -210,9 +210,9 @@ public class StickManController : MonoBehaviour
 							anim.Play("Slide");
 							if (RunManager.instance.Multiplayer)
 							{
-								RTData rTData2 = new RTData();
-								rTData2.SetVector3(1u, base.transform.position);
-								RunManager.instance.GetComponent<MatchManager>().gameSparksRTUnity.SendData(200, GameSparksRT.DeliveryIntent.UNRELIABLE, rTData2, RunManager.instance.GetComponent<MatchManager>().SecondPlayer.PeerID);
+								RTData rTData = new RTData();
+								rTData.SetVector3(1u, transform.position);
+								RunManager.instance.GetComponent<MatchManager>().gameSparksRTUnity.SendData(200, GameSparksRT.DeliveryIntent.UNRELIABLE, rTData, RunManager.instance.GetComponent<MatchManager>().SecondPlayer.PeerID);
 							}
 						}
 					}
@@ -224,9 +224,9 @@ public class StickManController : MonoBehaviour
 							anim.Play("Run");
 							if (RunManager.instance.Multiplayer)
 							{
-								RTData rTData3 = new RTData();
-								rTData3.SetVector3(1u, base.transform.position);
-								RunManager.instance.GetComponent<MatchManager>().gameSparksRTUnity.SendData(201, GameSparksRT.DeliveryIntent.UNRELIABLE, rTData3, RunManager.instance.GetComponent<MatchManager>().SecondPlayer.PeerID);
+								RTData rTData = new RTData();
+								rTData.SetVector3(1u, transform.position);
+								RunManager.instance.GetComponent<MatchManager>().gameSparksRTUnity.SendData(201, GameSparksRT.DeliveryIntent.UNRELIABLE, rTData, RunManager.instance.GetComponent<MatchManager>().SecondPlayer.PeerID);
 							}
 						}
 					}
@@ -250,10 +250,10 @@ public class StickManController : MonoBehaviour
 		switch (coll.gameObject.tag)
 		{
 		case "Stand":
-			SlideUp(base.transform.position);
+			SlideUp(transform.position);
 			break;
 		case "Slide":
-			SlideDown(base.transform.position);
+			SlideDown(transform.position);
 			break;
 		case "Jump":
 			Jump();
@@ -352,7 +352,7 @@ public class StickManController : MonoBehaviour
 			PlayerPrefs.SetInt("rate", 1);
 		}
 		RunManager.StartSpeed = RunManager.Speed;
-		Revive.Pos = base.transform.localPosition;
+		Revive.Pos = transform.localPosition;
 		if (!RunManager.instance.Multiplayer)
 		{
 			CameraFollow.LeftBoundPos = CamAspect.GetLeftBound() - GroundScroll.BGxSize * 8f;
@@ -362,7 +362,7 @@ public class StickManController : MonoBehaviour
 		{
 			RTData rTData = RTData.Get();
 			rTData.SetInt(1u, (int)RunManager.Score);
-			rTData.SetVector3(2u, base.transform.position);
+			rTData.SetVector3(2u, transform.position);
 			RunManager.instance.GetComponent<MatchManager>().Me.ScoreText.text = ((int)RunManager.Score).ToString();
 			RunManager.instance.GetComponent<MatchManager>().Me.died = true;
 			RunManager.instance.GetComponent<MatchManager>().Me.Score = RunManager.Score;
@@ -390,7 +390,7 @@ public class StickManController : MonoBehaviour
 		{
 			AchievementManager.UnlockAchievement("ach_satisfied");
 		}
-		if (RunManager.Score > (float)BaseSceneManager.Score)
+		if (RunManager.Score > BaseSceneManager.Score)
 		{
 			BaseSceneManager.Score = Mathf.FloorToInt(RunManager.Score);
 			SceneAnalytics.PostHighScore(RunManager.Score);
