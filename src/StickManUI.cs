@@ -44,8 +44,8 @@ public class StickManUI : MonoBehaviour
 			{
 				if (head.GetComponent<ItemInfo>().ID != value.GetComponent<ItemInfo>().ID)
 				{
-					UnityEngine.Object.Destroy(head);
-					head = UnityEngine.Object.Instantiate(value, value.transform.position, value.transform.rotation);
+					Destroy(head);
+					head = Instantiate(value, value.transform.position, value.transform.rotation);
 					head.transform.SetParent(HeadPos, false);
 					// A mask covers the face, so any eye and mouth items are removed and their
 					// outfit codes are reset.
@@ -62,7 +62,7 @@ public class StickManUI : MonoBehaviour
 			}
 			else
 			{
-				head = UnityEngine.Object.Instantiate(value, value.transform.position, value.transform.rotation);
+				head = Instantiate(value, value.transform.position, value.transform.rotation);
 				head.transform.SetParent(HeadPos, false);
 				// Only a newly placed head is moved to the last sibling, which draws it over other
 				// children of HeadPos. A head that replaces another keeps the default order.
@@ -90,8 +90,8 @@ public class StickManUI : MonoBehaviour
 			{
 				if (eye.GetComponent<ItemInfo>().ID != value.GetComponent<ItemInfo>().ID)
 				{
-					UnityEngine.Object.Destroy(eye);
-					eye = UnityEngine.Object.Instantiate(value, value.transform.position, value.transform.rotation);
+					Destroy(eye);
+					eye = Instantiate(value, value.transform.position, value.transform.rotation);
 					eye.transform.SetParent(EyePos, false);
 					// A replacing eye item is moved to the first sibling so it draws behind the
 					// other children.
@@ -104,7 +104,7 @@ public class StickManUI : MonoBehaviour
 			}
 			else
 			{
-				eye = UnityEngine.Object.Instantiate(value, value.transform.position, value.transform.rotation);
+				eye = Instantiate(value, value.transform.position, value.transform.rotation);
 				eye.transform.SetParent(EyePos, false);
 			}
 		}
@@ -122,8 +122,8 @@ public class StickManUI : MonoBehaviour
 			{
 				if (mouth.GetComponent<ItemInfo>().ID != value.GetComponent<ItemInfo>().ID)
 				{
-					UnityEngine.Object.Destroy(mouth);
-					mouth = UnityEngine.Object.Instantiate(value, value.transform.position, value.transform.rotation);
+					Destroy(mouth);
+					mouth = Instantiate(value, value.transform.position, value.transform.rotation);
 					mouth.transform.SetParent(MouthPos, false);
 					mouth.transform.SetAsFirstSibling();
 				}
@@ -134,7 +134,7 @@ public class StickManUI : MonoBehaviour
 			}
 			else
 			{
-				mouth = UnityEngine.Object.Instantiate(value, value.transform.position, value.transform.rotation);
+				mouth = Instantiate(value, value.transform.position, value.transform.rotation);
 				mouth.transform.SetParent(MouthPos, false);
 			}
 		}
@@ -148,13 +148,13 @@ public class StickManUI : MonoBehaviour
 			// whatever its ID.
 			if (hands_l != null)
 			{
-				UnityEngine.Object.Destroy(hands_l);
-				hands_l = UnityEngine.Object.Instantiate(value, value.transform.position, value.transform.rotation);
+				Destroy(hands_l);
+				hands_l = Instantiate(value, value.transform.position, value.transform.rotation);
 				hands_l.transform.SetParent(HandsPos_L, false);
 			}
 			else
 			{
-				hands_l = UnityEngine.Object.Instantiate(value, value.transform.position, value.transform.rotation);
+				hands_l = Instantiate(value, value.transform.position, value.transform.rotation);
 				hands_l.transform.SetParent(HandsPos_L, false);
 			}
 		}
@@ -166,13 +166,13 @@ public class StickManUI : MonoBehaviour
 		{
 			if (hands_r != null)
 			{
-				UnityEngine.Object.Destroy(hands_r);
-				hands_r = UnityEngine.Object.Instantiate(value, value.transform.position, value.transform.rotation);
+				Destroy(hands_r);
+				hands_r = Instantiate(value, value.transform.position, value.transform.rotation);
 				hands_r.transform.SetParent(HandsPos_R, false);
 			}
 			else
 			{
-				hands_r = UnityEngine.Object.Instantiate(value, value.transform.position, value.transform.rotation);
+				hands_r = Instantiate(value, value.transform.position, value.transform.rotation);
 				hands_r.transform.SetParent(HandsPos_R, false);
 			}
 		}
@@ -184,13 +184,13 @@ public class StickManUI : MonoBehaviour
 		{
 			if (shoes_l != null)
 			{
-				UnityEngine.Object.Destroy(shoes_l);
-				shoes_l = UnityEngine.Object.Instantiate(value, value.transform.position, value.transform.rotation);
+				Destroy(shoes_l);
+				shoes_l = Instantiate(value, value.transform.position, value.transform.rotation);
 				shoes_l.transform.SetParent(ShoesPos_L, false);
 			}
 			else
 			{
-				shoes_l = UnityEngine.Object.Instantiate(value, value.transform.position, value.transform.rotation);
+				shoes_l = Instantiate(value, value.transform.position, value.transform.rotation);
 				shoes_l.transform.SetParent(ShoesPos_L, false);
 			}
 		}
@@ -202,13 +202,13 @@ public class StickManUI : MonoBehaviour
 		{
 			if (shoes_r != null)
 			{
-				UnityEngine.Object.Destroy(shoes_r);
-				shoes_r = UnityEngine.Object.Instantiate(value, value.transform.position, value.transform.rotation);
+				Destroy(shoes_r);
+				shoes_r = Instantiate(value, value.transform.position, value.transform.rotation);
 				shoes_r.transform.SetParent(ShoesPos_R, false);
 			}
 			else
 			{
-				shoes_r = UnityEngine.Object.Instantiate(value, value.transform.position, value.transform.rotation);
+				shoes_r = Instantiate(value, value.transform.position, value.transform.rotation);
 				shoes_r.transform.SetParent(ShoesPos_R, false);
 			}
 		}
@@ -218,12 +218,12 @@ public class StickManUI : MonoBehaviour
 	{
 		if (hands_l != null)
 		{
-			UnityEngine.Object.Destroy(hands_l);
+			Destroy(hands_l);
 			hands_l = null;
 		}
 		if (hands_r != null)
 		{
-			UnityEngine.Object.Destroy(hands_r);
+			Destroy(hands_r);
 			hands_r = null;
 		}
 		// LeftPart and RightPart may be null, so a holder can dress one side only. Both sides were
@@ -236,7 +236,7 @@ public class StickManUI : MonoBehaviour
 		}
 		else if (hands_l != null)
 		{
-			UnityEngine.Object.Destroy(hands_l);
+			Destroy(hands_l);
 			hands_l = null;
 		}
 		if (rightPart != null)
@@ -245,7 +245,7 @@ public class StickManUI : MonoBehaviour
 		}
 		else if (hands_r != null)
 		{
-			UnityEngine.Object.Destroy(hands_r);
+			Destroy(hands_r);
 			hands_r = null;
 		}
 	}
@@ -254,12 +254,12 @@ public class StickManUI : MonoBehaviour
 	{
 		if (shoes_l != null)
 		{
-			UnityEngine.Object.Destroy(shoes_l);
+			Destroy(shoes_l);
 			shoes_l = null;
 		}
 		if (shoes_r != null)
 		{
-			UnityEngine.Object.Destroy(shoes_r);
+			Destroy(shoes_r);
 			shoes_r = null;
 		}
 		GameObject leftPart = Holder.GetComponent<ItemInfo>().LeftPart;
@@ -270,7 +270,7 @@ public class StickManUI : MonoBehaviour
 		}
 		else if (shoes_l != null)
 		{
-			UnityEngine.Object.Destroy(shoes_l);
+			Destroy(shoes_l);
 			shoes_l = null;
 		}
 		if (rightPart != null)
@@ -279,16 +279,16 @@ public class StickManUI : MonoBehaviour
 		}
 		else if (shoes_r != null)
 		{
-			UnityEngine.Object.Destroy(shoes_r);
+			Destroy(shoes_r);
 			shoes_r = null;
 		}
 	}
 
 	public void FreeHead()
 	{
-		if (!(head == null))
+		if (head != null)
 		{
-			UnityEngine.Object.Destroy(head);
+			Destroy(head);
 			head = null;
 			// The outfit code is reset only when an item was actually worn. FreeHands and
 			// FreeShoes reset their codes unconditionally.
@@ -298,9 +298,9 @@ public class StickManUI : MonoBehaviour
 
 	public void FreeEye()
 	{
-		if (!(eye == null))
+		if (eye != null)
 		{
-			UnityEngine.Object.Destroy(eye);
+			Destroy(eye);
 			eye = null;
 			StickOutfit.EyeCode("1000");
 		}
@@ -308,9 +308,9 @@ public class StickManUI : MonoBehaviour
 
 	public void FreeMouth()
 	{
-		if (!(mouth == null))
+		if (mouth != null)
 		{
-			UnityEngine.Object.Destroy(mouth);
+			Destroy(mouth);
 			mouth = null;
 			StickOutfit.MouthCode("2000");
 		}
@@ -320,12 +320,12 @@ public class StickManUI : MonoBehaviour
 	{
 		if (hands_l != null)
 		{
-			UnityEngine.Object.Destroy(hands_l);
+			Destroy(hands_l);
 			hands_l = null;
 		}
 		if (hands_r != null)
 		{
-			UnityEngine.Object.Destroy(hands_r);
+			Destroy(hands_r);
 			hands_r = null;
 		}
 		StickOutfit.HandCode("3000");
@@ -335,12 +335,12 @@ public class StickManUI : MonoBehaviour
 	{
 		if (shoes_l != null)
 		{
-			UnityEngine.Object.Destroy(shoes_l);
+			Destroy(shoes_l);
 			shoes_l = null;
 		}
 		if (shoes_r != null)
 		{
-			UnityEngine.Object.Destroy(shoes_r);
+			Destroy(shoes_r);
 			shoes_r = null;
 		}
 		StickOutfit.ShoesCode("4000");
