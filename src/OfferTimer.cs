@@ -33,7 +33,7 @@ public class OfferTimer : MonoBehaviour {
         {
             if (_time / 86400 >= 1)
             {
-                _timeFormat = _timeFormat + ((int)_time / 86400).ToString() + "d ";
+                _timeFormat = _timeFormat + (_time / 86400).ToString() + "d ";
                 _time = _time - ((_time / 86400) * (3600 * 24));
                 _sets += 1;
             }

@@ -26,19 +26,19 @@ public class StkcmanSpriteOutfit : MonoBehaviour
 		// The indices run head, eye, mouth, hands, shoes. A null slot means nothing is worn there
 		// and is skipped.
 		if (OutFit [0] != null) {
-			GameObject goHead = Instantiate (OutFit [0], OutFit [0].transform.position, OutFit [0].transform.rotation) as GameObject;
+			GameObject goHead = Instantiate (OutFit [0], OutFit [0].transform.position, OutFit [0].transform.rotation);
 			// worldPositionStays is false, so the prefab's position and rotation become a local
 			// offset from the anchor.
 			goHead.transform.SetParent (HeadPos, false);
 		}
 
 		if (OutFit [1] != null) {
-			GameObject goEye = Instantiate (OutFit [1], OutFit [1].transform.position, OutFit [1].transform.rotation) as GameObject;
+			GameObject goEye = Instantiate (OutFit [1], OutFit [1].transform.position, OutFit [1].transform.rotation);
 			goEye.transform.SetParent (EyePos, false);
 		}
 
 		if (OutFit [2] != null) {
-			GameObject goMouth = Instantiate (OutFit [2], OutFit [2].transform.position, OutFit [2].transform.rotation) as GameObject;
+			GameObject goMouth = Instantiate (OutFit [2], OutFit [2].transform.position, OutFit [2].transform.rotation);
 			goMouth.transform.SetParent (MouthPos, false);
 		}
 
@@ -48,14 +48,14 @@ public class StkcmanSpriteOutfit : MonoBehaviour
 			// RightPart and LeftPart are spawned, and each is optional, so one-sided items work.
 			if (OutFit [3].GetComponent<ItemInfo> ().RightPart != null) {
 
-				GameObject goHandR = Instantiate (OutFit [3].GetComponent<ItemInfo> ().RightPart, OutFit [3].GetComponent<ItemInfo> ().RightPart.transform.position, OutFit [3].GetComponent<ItemInfo> ().RightPart.transform.rotation) as GameObject;
+				GameObject goHandR = Instantiate (OutFit [3].GetComponent<ItemInfo> ().RightPart, OutFit [3].GetComponent<ItemInfo> ().RightPart.transform.position, OutFit [3].GetComponent<ItemInfo> ().RightPart.transform.rotation);
 
 				goHandR.transform.SetParent (HandR_Pos, false);
 			}
 
 			if (OutFit [3].GetComponent<ItemInfo> ().LeftPart != null) {
 
-				GameObject goHandL = Instantiate (OutFit [3].GetComponent<ItemInfo> ().LeftPart, OutFit [3].GetComponent<ItemInfo> ().LeftPart.transform.position, OutFit [3].GetComponent<ItemInfo> ().LeftPart.transform.rotation) as GameObject;
+				GameObject goHandL = Instantiate (OutFit [3].GetComponent<ItemInfo> ().LeftPart, OutFit [3].GetComponent<ItemInfo> ().LeftPart.transform.position, OutFit [3].GetComponent<ItemInfo> ().LeftPart.transform.rotation);
 
 				goHandL.transform.SetParent (HandL_Pos, false);
 
@@ -65,12 +65,12 @@ public class StkcmanSpriteOutfit : MonoBehaviour
 		if (OutFit [4] != null) {
 
 			if (OutFit [4].GetComponent<ItemInfo> ().RightPart != null) {
-				GameObject goShoeR = Instantiate (OutFit [4].GetComponent<ItemInfo> ().RightPart, OutFit [4].GetComponent<ItemInfo> ().RightPart.transform.position, OutFit [4].GetComponent<ItemInfo> ().RightPart.transform.rotation) as GameObject;
+				GameObject goShoeR = Instantiate (OutFit [4].GetComponent<ItemInfo> ().RightPart, OutFit [4].GetComponent<ItemInfo> ().RightPart.transform.position, OutFit [4].GetComponent<ItemInfo> ().RightPart.transform.rotation);
 				goShoeR.transform.SetParent (ShoesR_Pos, false);
 			}
 
 			if (OutFit [4].GetComponent<ItemInfo> ().LeftPart != null) {
-				GameObject goShoeL = Instantiate (OutFit [4].GetComponent<ItemInfo> ().LeftPart, OutFit [4].GetComponent<ItemInfo> ().LeftPart.transform.position, OutFit [4].GetComponent<ItemInfo> ().LeftPart.transform.rotation) as GameObject;
+				GameObject goShoeL = Instantiate (OutFit [4].GetComponent<ItemInfo> ().LeftPart, OutFit [4].GetComponent<ItemInfo> ().LeftPart.transform.position, OutFit [4].GetComponent<ItemInfo> ().LeftPart.transform.rotation);
 
 				goShoeL.transform.SetParent (ShoesL_Pos, false);
 			}
