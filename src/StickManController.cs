@@ -169,8 +169,7 @@ public class StickManController : MonoBehaviour
 							rBody.AddForce(Vector2.up * JumpForce * 0.5f);
 							if (RunManager.instance.Multiplayer)
 							{
-								RTData rTData = new RTData();
-								RunManager.instance.GetComponent<MatchManager>().gameSparksRTUnity.SendData(100, GameSparksRT.DeliveryIntent.UNRELIABLE, rTData, RunManager.instance.GetComponent<MatchManager>().SecondPlayer.PeerID);
+								RunManager.instance.GetComponent<MatchManager>().gameSparksRTUnity.SendData(100, GameSparksRT.DeliveryIntent.UNRELIABLE, new RTData(), RunManager.instance.GetComponent<MatchManager>().SecondPlayer.PeerID);
 							}
 						}
 						else if (HasDoubleJump && GetComponent<Rigidbody2D>().velocity.y > 0.1f && !DoubleJump)
